@@ -39,9 +39,9 @@ namespace App.Startup {
                 Route("^/index.html", Fss.Server.UDFunc.NewD0(new Example.IndexHandler())),
                 Route("^/$", Fss.Server.UDFunc.NewD0(new Example.RootHandler()))
             });
-            Config = new Fss.Server.UD(8080, Example.urls);
-            Example.server.LogLevel = 1;
-            Example.server.run<Microsoft.FSharp.Core.Unit>();
+            Config = new Fss.Server.UD(8080, Routes);
+            Config.LogLevel = 1;
+            Config.run<Microsoft.FSharp.Core.Unit>();
             System.Console.Out.Write("Exitted");
             // Waits for a line so the console stays open after the server stops.
             System.Console.In.ReadLine();

@@ -12,7 +12,7 @@ t /add/3/4 '^7$'
 t /pets/3 '^[a-z]*, [a-z]*, [a-z]*$'
 t '/template1?name=%3Cb%3E' '<h1>Hello &lt;b&gt;</h1>'
 t /imgupload 'Received 3 bytes' --data-binary abc
-t /imgdownload 'image/jpeg' -i
+t /imgdownload '^abcimage/jpeg$' -w %{content_type}
 t /slow/1 'Waited 1'
 t /cookieset/abc 'Set-Cookie: cookie=abc; Path=/' -i
 t /cookieshow 'cookie=abc' -b cookie=abc

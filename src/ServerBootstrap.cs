@@ -2,7 +2,7 @@ namespace App.Startup {
     internal static class ServerBootstrap {
         internal static System.Random RandomSource;
         internal static Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, Fss.Server.UDFunc>> Routes;
-        internal static Fss.Server.UD Config;
+        internal static Fss.Server.UD Server;
         internal static int Counter;
 
         /// <summary>
@@ -39,9 +39,9 @@ namespace App.Startup {
                 Route("^/index.html", Fss.Server.UDFunc.NewD0(new Example.IndexHandler())),
                 Route("^/$", Fss.Server.UDFunc.NewD0(new Example.RootHandler()))
             });
-            Config = new Fss.Server.UD(8080, Routes);
-            Config.LogLevel = 1;
-            Config.run<Microsoft.FSharp.Core.Unit>();
+            Server = new Fss.Server.UD(8080, Routes);
+            Server.LogLevel = 1;
+            Server.run<Microsoft.FSharp.Core.Unit>();
             System.Console.Out.Write("Exitted");
             // Waits for a line so the console stays open after the server stops.
             System.Console.In.ReadLine();
